@@ -1,0 +1,72 @@
+using UnityEngine;
+
+/// <summary>
+/// Escape freezes time and shows the full menu including continue, unless the death menu is already
+/// up.
+/// </summary>
+public class Quit : MonoBehaviour {
+
+	public static bool  isQuit;
+	public GameObject retry = null;
+	public GameObject back= null;
+	public GameObject quit= null;
+	public GameObject continues = null;
+	public int count;
+	public static bool isActiveMenu;
+	public static bool isContinue;
+	
+	public Camera _camera;
+	// Use this for initialization
+	void Start () {
+		isContinue = false;
+		isQuit = false;
+		isActiveMenu = false;		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if(Input.GetKey("escape") && isActiveMenu == false)
+		{
+			// Time.timeScale stays 0 after this; nothing here resets it.
+			Time.timeScale = 0F;
+			count = 1;
+			SetActive();
+			// Blocks jumping in Player while set.
+			isContinue = true;
+		}
+	}
+	
+	private void SetActive()
+	{
+		Vector3 pos = _camera.transform.position;
+		
+		Vector3 c = continues.transform.position;		
+		Vector3 j = retry.transform.position;
+		Vector3 a = back.transform.position;
+		Vector3 l = quit.transform.position;
+		
+		j.x = pos.x;
+		a.x = pos.x + 1;
+		l.x = pos.x ;
+		c.x = pos.x;
+		retry.transform.position = j;
+		back.transform.position = a;
+		quit.transform.position = l;
+		continues.transform.position = c;
+		
+		retry.SetActive(true);
+		back.SetActive(true);
+		continues.SetActive(true);
+		quit.SetActive(true);
+	}
+	
+	public void DeActive()
+	{
+		retry.SetActive(false);
+		back.SetActive(false);
+		continues.SetActive(false);
+		quit.SetActive(false);
+	}
+	
+	
+}
