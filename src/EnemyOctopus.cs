@@ -120,9 +120,8 @@ public class EnemyOctopus : MonoBehaviour {
 
 	void hide() {
 		Vector3 pos = parent.transform.position;    
-		// Subtracting -10 adds 10 to the parent's z, so this hide moves the octopus the other way
-		// from Enemy.hide.
-		pos.z = pos.z - -10;
+		// Hiding moves the octopus 10 further along negative z, toward the camera, as Enemy.hide does.
+		pos.z = pos.z - 10;
 		parent.transform.position = pos;
 	}
 }
