@@ -116,7 +116,7 @@ public static class Program {
 	static GameObject Bullet(string name) {
 		var go = Box(name, 0, 0, 0, 0.5f, 0.5f);
 		go.AddComponent<Rigidbody2D>().gravityScale = 0;
-		go.AddComponent<BulletScript>();
+		go.AddComponent<BulletScript>().speed = 12;
 		return Engine.Prefab(go);
 	}
 
@@ -140,7 +140,7 @@ public static class Program {
 		player.back = Button("Back", 1, 1);
 		player.quit = Button("Quit", 0, 0);
 		player.continues = Button("Continue", 0, 3);
-		player.fireButton = Box("FireButton", -7.5f, 0, -5, 1, 1);
+		player.fireButton = Box("FireButton", -20 / 3f, 0, -5, 1, 1);
 		player.fireButton.AddComponent<FireButton>();
 		player.bulletRed = Bullet("BulletRed");
 		player.bulletBlue = Bullet("BulletBlue");
@@ -188,19 +188,16 @@ public static class Program {
 		Put("Axe", 6, -2.5f, tiles[0]).AddComponent<Axe>();
 		Foe("Bee", 16, tiles[1]);
 		Put("EggDragonRed", 26, -2.5f, tiles[1]).AddComponent<EggDragonRed>();
-		Foe("Fire", 36, tiles[1]);
+		Foe("Fire", 36, tiles[2]);
 		Put("EggDragonBlue", 44, -2.5f, tiles[2]).AddComponent<EggDragonBlue>();
-		Put("EggDragonBlack", 54, -2.5f, tiles[2]).AddComponent<EggDragonBlack>();
+		Put("EggDragonBlack", 54, -2.5f, tiles[3]).AddComponent<EggDragonBlack>();
 		Put("Wing", 64, -2.5f, tiles[3]).AddComponent<Wing>()._player = player;
 
 		// It falls into the sea, and each touch of SeaHidden sends it up again.
 		var octopus = Box("Octopus", 84, -4, -1, 1, 1, false, tiles[4]);
 		octopus.AddComponent<Rigidbody2D>().gravityScale = 3;
-		var body = octopus.AddComponent<Octopus>();
-		body._jumpVelocity = new Vector3(0, 4, 0);
-		foreach (var part in new[] { "OctopusHead", "OctopusLegs" })
-			Box(part, 84, -4, -1, 1, 1, true, octopus).AddComponent<EnemyOctopus>().parent = octopus;
-		body.instance = octopus.transform.GetChild(0).gameObject;
-		body.enemy = octopus.transform.GetChild(1).gameObject;
+		octopus.AddComponent<Octopus>()._jumpVelocity = new Vector3(0, 4, 0);
+		Box("OctopusArms", 83.75f, -4, -1, 0.5f, 1, true, octopus).AddComponent<EnemyOctopus>().parent = octopus;
+		Box("OctopusHead", 84.25f, -4, -1, 0.5f, 1, true, octopus).AddComponent<EnemyOctopus>().parent = octopus;
 	}
 }

@@ -264,7 +264,8 @@ namespace UnityEngine {
 					if (!contacts.Contains((a, b))) begun.Add((a, b));
 				}
 			contacts = now;
-			foreach (var (a, b) in begun) {
+			// A contact whose collider an earlier message turned off is not sent.
+			foreach (var (a, b) in begun.Where(p => p.Item1.enabled && p.Item2.enabled)) {
 				Hit(a, b);
 				Hit(b, a);
 			}
