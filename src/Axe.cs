@@ -26,12 +26,13 @@ public class Axe : MonoBehaviour {
 		} 
 	}
     /// <summary>
-    /// Hiding pushes the pickup to z = -10 rather than deactivating it, so the level looper can
-    /// bring it back.
+    /// Hiding pushes the pickup to z = -10 and turns its collider off rather than deactivating it,
+    /// so the level looper can bring it back.
     /// </summary>
     void hide() {
 		 Vector3 pos = transform.position;
 		 pos.z = -10;
 		 transform.position = pos;
+		 collider2D.enabled = false;
 	}
 }

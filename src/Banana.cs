@@ -31,5 +31,6 @@ public class Banana : MonoBehaviour {
 		Vector3 pos = transform.position;
         pos.z = -10;
         transform.position = pos;
+        collider2D.enabled = false;
 	}
 }

@@ -28,6 +28,7 @@ public class EggDragonBlack : MonoBehaviour {
 		    // A z of -100 moves the egg out of view; BGLooper's UnHide later resets it to -1.
 		    pos.z = -100;
 		    transform.position = pos;
+		    collider2D.enabled = false;
 		   flag = false;
 		}
 	}

@@ -26,6 +26,7 @@ public class EggDragonBlue : MonoBehaviour {
 		    Vector3 pos = transform.position;    
 		    pos.z = -100;
 		    transform.position = pos;
+		    collider2D.enabled = false;
 		    flag = false;
 		}
 	}

@@ -10,7 +10,7 @@ public class Wing : MonoBehaviour {
 	{
 		if(flag)
 		{
-			// The wing is pushed to z -10 rather than disabled, one physics step after pickup.
+			// The wing is pushed to z -10 and its collider turned off, one physics step after pickup.
 			hide();
 			flag = false;
 		}
@@ -38,5 +38,6 @@ public class Wing : MonoBehaviour {
 		Vector3 vec = transform.position;
 		vec.z = -10;
 		transform.position = vec;
+		collider2D.enabled = false;
 	}
 }

@@ -166,6 +166,8 @@ public class JobTests {
 		Play("frames 55");
 		Assert.Contains("KnightRedToBlack", Triggers);
 		Assert.Equal((3, true), (Hero.knightType, Hero.isFly));
+		// The looper brings the egg back, as when its tile comes round again.
+		Find("EggDragonBlack").collider2D.enabled = true;
 		Ahead("EggDragonBlack", 2);
 		Play("frames 70");
 		Assert.Equal(1, Triggers.Count(t => t == "KnightBlack"));
