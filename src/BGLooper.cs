@@ -129,7 +129,7 @@ public class BGLooper : MonoBehaviour {
 	/// and z is reset to -1.
 	/// </summary>
 	void UnHide(GameObject GO) {
-		Transform[] presents = GO.GetComponentsInChildren<Transform>();
+		Transform[] transforms = GO.GetComponentsInChildren<Transform>();
 		for(int i=0;i<GO.transform.childCount;i++) {
 			GameObject child = GO.transform.GetChild(i).gameObject;
 			if (child.collider2D) {
@@ -149,7 +149,7 @@ public class BGLooper : MonoBehaviour {
 		}
 		// GetComponentsInChildren includes GO itself; it is skipped by name, so only the children
 		// have their z reset.
-		foreach (Transform child in presents)
+		foreach (Transform child in transforms)
 		  if (child.name != GO.name) {
 			var pos = child.gameObject.transform.position;
 		    pos.z = -1;

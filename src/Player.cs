@@ -228,16 +228,16 @@ public class Player : MonoBehaviour
 		
 		// Menu buttons keep their y and z and follow the camera on x; back sits one unit to the
 		// right.
-		Vector3 j = retry.transform.position;
-		Vector3 a = back.transform.position;
-		Vector3 l = quit.transform.position;
+		Vector3 retryPos = retry.transform.position;
+		Vector3 backPos = back.transform.position;
+		Vector3 quitPos = quit.transform.position;
 		
-		j.x = pos.x ;
-		a.x = pos.x +1;
-		l.x = pos.x ;
-		retry.transform.position = j;
-		back.transform.position = a;
-		quit.transform.position = l;
+		retryPos.x = pos.x ;
+		backPos.x = pos.x +1;
+		quitPos.x = pos.x ;
+		retry.transform.position = retryPos;
+		back.transform.position = backPos;
+		quit.transform.position = quitPos;
 		
 		retry.SetActive(true);
 		back.SetActive(true);

@@ -40,19 +40,19 @@ public class Quit : MonoBehaviour {
 	{
 		Vector3 pos = _camera.transform.position;
 		
-		Vector3 c = continues.transform.position;		
-		Vector3 j = retry.transform.position;
-		Vector3 a = back.transform.position;
-		Vector3 l = quit.transform.position;
+		Vector3 continuesPos = continues.transform.position;		
+		Vector3 retryPos = retry.transform.position;
+		Vector3 backPos = back.transform.position;
+		Vector3 quitPos = quit.transform.position;
 		
-		j.x = pos.x;
-		a.x = pos.x + 1;
-		l.x = pos.x ;
-		c.x = pos.x;
-		retry.transform.position = j;
-		back.transform.position = a;
-		quit.transform.position = l;
-		continues.transform.position = c;
+		retryPos.x = pos.x;
+		backPos.x = pos.x + 1;
+		quitPos.x = pos.x ;
+		continuesPos.x = pos.x;
+		retry.transform.position = retryPos;
+		back.transform.position = backPos;
+		quit.transform.position = quitPos;
+		continues.transform.position = continuesPos;
 		
 		retry.SetActive(true);
 		back.SetActive(true);
