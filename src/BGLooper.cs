@@ -133,8 +133,8 @@ public class BGLooper : MonoBehaviour {
 		for(int i=0;i<GO.transform.childCount;i++) {
 			GameObject child = GO.transform.GetChild(i).gameObject;
 			if (child.collider2D) {
-				if(!child.collider2D.collider2D.enabled)
-					child.collider2D.collider2D.enabled  = true;
+				if(!child.collider2D.enabled)
+					child.collider2D.enabled  = true;
 			}
 			// Octopus colliders sit one level deeper, under the octopus parent, so they are
 			// re-enabled separately.
@@ -142,7 +142,7 @@ public class BGLooper : MonoBehaviour {
 				for(int j=0;j<child.transform.childCount;j++) {
 					GameObject ch = child.transform.GetChild(j).gameObject;
 					if (ch.collider2D) {
-						ch.collider2D.collider2D.enabled  = true;
+						ch.collider2D.enabled  = true;
 					}
 				}
 			}

@@ -30,7 +30,7 @@ public class Enemy : MonoBehaviour {
 			// contact fires only once.
 			if (_player.isKnight) {
 					hide();
-					collider2D.collider2D.enabled = false;
+					collider2D.enabled = false;
 					flag = false;
 					_player.isKnight = false;
 					_player.knightType = 0;
@@ -39,7 +39,7 @@ public class Enemy : MonoBehaviour {
 				    _player.isFly = false;
 				    _player.fly = false;
 					_player._velocity = Vector3.zero;
-				    collider2D.collider2D.enabled = false;
+				    collider2D.enabled = false;
 			} else  {
 				// An enemy named "Fire" plays its own death animation.
 				if (name.Equals("Fire")) {
@@ -82,14 +82,14 @@ public class Enemy : MonoBehaviour {
 		if (col.gameObject.name.Equals ("BulletRed(Clone)") || col.gameObject.name.Equals ("BulletBlue(Clone)")) {
 			Destroy (col.gameObject);
 			hide();
-			collider2D.collider2D.enabled = false;
+			collider2D.enabled = false;
 		} 
 		if (col.gameObject.name.Equals ("BulletAxe(Clone)")) {
 		    // The axe kills only the listed enemy names; every other enemy ignores it.
 		    if (name.Equals ("Bee") || name.Equals ("Frog") || name.Equals ("Snack") || name.Equals ("Snail") || name.Equals ("SnailRed")) {
 		        Destroy (col.gameObject);
 		        hide ();
-				collider2D.collider2D.enabled = false;
+				collider2D.enabled = false;
 			} 
 		}
 	}

@@ -40,11 +40,11 @@ public class EnemyOctopus : MonoBehaviour {
 					GameObject child = parent.transform.GetChild(i).gameObject;
 					if (child.collider2D) {
 						if(!child.name.Equals(name))
-						child.collider2D.collider2D.enabled  = false;
+						child.collider2D.enabled  = false;
 					}
 				}
-				parent.collider2D.collider2D.enabled = false;
-			    collider2D.collider2D.enabled  = false;
+				parent.collider2D.enabled = false;
+			    collider2D.enabled  = false;
 			} else  {
 				if (name.Equals("Fire")) {
 				   _player._animator.SetTrigger("DeathFire");
@@ -83,28 +83,28 @@ public class EnemyOctopus : MonoBehaviour {
 		if (col.gameObject.name.Equals ("BulletRed(Clone)") || col.gameObject.name.Equals ("BulletBlue(Clone)")) {
 		    hide();
 		    Destroy (col.gameObject);
-			parent.collider2D.collider2D.enabled = false;
+			parent.collider2D.enabled = false;
 			for(int i=0;i<parent.transform.childCount;i++) {
 				GameObject child = parent.transform.GetChild(i).gameObject;
 				if (child.collider2D) {
 					if(!child.name.Equals(name))
-					child.collider2D.collider2D.enabled  = false;
+					child.collider2D.enabled  = false;
 				}
 			}
-		    collider2D.collider2D.enabled  = false;
+		    collider2D.enabled  = false;
 		} 
 		if (col.gameObject.name.Equals ("BulletAxe(Clone)")) {
 		    hide ();
 		    Destroy (col.gameObject);
-			parent.collider2D.collider2D.enabled = false;
+			parent.collider2D.enabled = false;
 			for(int i=0;i<parent.transform.childCount;i++) {
 				GameObject child = parent.transform.GetChild(i).gameObject;
 				if (child.collider2D) {
 					if(!child.name.Equals(name))
-						child.collider2D.collider2D.enabled  = false;
+						child.collider2D.enabled  = false;
 				}
 			}
-		    collider2D.collider2D.enabled  = false;
+		    collider2D.enabled  = false;
 		}
 	}
 
